@@ -1,0 +1,35 @@
+namespace FoundationLib.Data.NHibernate
+{
+    /// <summary>
+    /// Provides access to ISessionManager. 
+    /// </summary>
+    public static class NHibernateManager
+    {
+        #region Properties
+
+        /// <summary>
+        /// This property used to Get/Set SessionManager.
+        /// </summary>
+        public static ISessionManager SessionManager
+        {
+            get
+            {
+                // One shared manager is created on first read. Its constructor reads the
+                // configuration, so a missing section throws here.
+                if (sessionManager == null)
+                {
+                    sessionManager = new NHibernateSessionManager();
+                }
+                return sessionManager;
+            }
+        }
+
+        #endregion Properties
+
+        #region Data Members
+
+        private static ISessionManager sessionManager = null;
+
+        #endregion Data Members
+    }
+}

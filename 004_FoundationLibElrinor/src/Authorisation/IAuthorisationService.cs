@@ -1,0 +1,14 @@
+using FoundationLib.Elrinor.Authorisation.Configuration;
+
+namespace FoundationLib.Elrinor.Authorisation
+{
+    /// <summary>
+    /// Checks a username and password pair against the configured settings.
+    /// </summary>
+    public interface IAuthorisationService
+    {
+        AuthorisationConfigElement Configuration { get; set; }
+
+        bool Authorise(string username, string password);
+    }
+}

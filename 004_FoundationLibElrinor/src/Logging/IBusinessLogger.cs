@@ -1,0 +1,10 @@
+namespace FoundationLib.Elrinor.Logging
+{
+	/// <summary>
+	/// Writes business-level log items, separate from technical logging.
+	/// </summary>
+	public interface IBusinessLogger
+	{
+		void Log(LogItem item);
+	}
+}
