@@ -54,10 +54,10 @@ namespace FoundationLib.Common.Collections
                 throw new ArgumentNullException("item");
 
             // Duplicates are found with the wrapped list's equality. Any DuplicateAction other
-            // than Throw or Ignore lets the duplicate in.
+            // than ThrowException or Ignore lets the duplicate in.
             if (this.Contains(item))
             {
-                if (this.DuplicateAction == DuplicateAction.Throw)
+                if (this.DuplicateAction == DuplicateAction.ThrowException)
                     throw new ArgumentException("The specified item is already contained in the collection.", "item");
                 else if (this.DuplicateAction == DuplicateAction.Ignore)
                     return false;

@@ -11,7 +11,7 @@ namespace FoundationLib.Common.Collections
     /// </summary>
     /// <typeparam name="TKey">The type of the group key</typeparam>
     /// <typeparam name="TElement">The type of the list element</typeparam>
-    public class GroupedList<TKey, TElement>
+    public class GroupedList<TKey, TElement> : IEnumerable<GroupedListItem<TKey, TElement>>
     {
         private List<GroupedListItem<TKey, TElement>> items;
 
@@ -45,6 +45,16 @@ namespace FoundationLib.Common.Collections
             {
                 item.Remove(element);
             }
+        }
+
+        public IEnumerator<GroupedListItem<TKey, TElement>> GetEnumerator()
+        {
+            return items.GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return items.GetEnumerator();
         }
     }
 
