@@ -89,6 +89,7 @@ namespace FoundationLib.Data.NHibernate
                 // A session is bound as soon as the factory is built. The first Bind then finds it
                 // and wraps it rather than opening a second one.
                 global::NHibernate.ISession nhSession = sessionFactory.OpenSession();
+                nhSession.FlushMode = configuration.File.FlushMode;
                 CurrentSessionContext.Bind(nhSession);
             }
             catch (Exception ex)
@@ -117,6 +118,7 @@ namespace FoundationLib.Data.NHibernate
             if (!CurrentSessionContext.HasBind(sessionFactory))
             {
                 global::NHibernate.ISession nhSession = sessionFactory.OpenSession();
+                nhSession.FlushMode = configuration.File.FlushMode;
                 CurrentSessionContext.Bind(nhSession);
                 return new NHibernateSessionProxy(nhSession);
             }
