@@ -34,11 +34,22 @@ su postgres -c "/usr/lib/postgresql/15/bin/initdb -D $PGDATA -A trust -U postgre
 su postgres -c "/usr/lib/postgresql/15/bin/pg_ctl -D $PGDATA -l $PGDATA/log -w -o '-p $PGPORT -k $PGDATA -c listen_addresses=127.0.0.1' start" >/dev/null
 psql -h 127.0.0.1 -p "$PGPORT" -U postgres -qc "CREATE DATABASE foundation"
 
+# slapd for the Authorisation tests: the directory in tests/ldap, seeded with slapadd.
+LDAPPORT=$(free_port)
+mkdir "$RUN/ldap"
+sed "s#@RUN@#$RUN#g" tests/ldap/slapd.conf > "$RUN/slapd.conf"
+slapadd -q -f "$RUN/slapd.conf" -l tests/ldap/seed.ldif
+slapd -f "$RUN/slapd.conf" -h "ldap://127.0.0.1:$LDAPPORT/"
+for i in $(seq 50); do
+    ldapsearch -x -H "ldap://127.0.0.1:$LDAPPORT/" -b dc=example,dc=org -s base >/dev/null 2>&1 && break
+    sleep 0.2
+done
+
 dotnet build FoundationLib.sln
 
 # The built configuration points at the ports chosen above.
 for f in tests/*/bin/Debug/*/*.config tests/*/bin/Debug/*/*.cfg.xml; do
-    [ -f "$f" ] && sed -i "s/@PGPORT@/$PGPORT/g" "$f"
+    [ -f "$f" ] && sed -i "s/@PGPORT@/$PGPORT/g; s/@LDAPPORT@/$LDAPPORT/g" "$f"
 done
 
 dotnet test tests/FoundationLib.Tests --no-build
