@@ -36,6 +36,7 @@ psql -h 127.0.0.1 -p "$PGPORT" -U postgres -qc "CREATE DATABASE foundation"
 
 # slapd for the Authorisation tests: the directory in tests/ldap, seeded with slapadd.
 LDAPPORT=$(free_port)
+SMTPPORT=$(free_port)   # netDumbster, started by the Mail tests
 mkdir "$RUN/ldap"
 sed "s#@RUN@#$RUN#g" tests/ldap/slapd.conf > "$RUN/slapd.conf"
 slapadd -q -f "$RUN/slapd.conf" -l tests/ldap/seed.ldif
@@ -49,7 +50,7 @@ dotnet build FoundationLib.sln
 
 # The built configuration points at the ports chosen above.
 for f in tests/*/bin/Debug/*/*.config tests/*/bin/Debug/*/*.cfg.xml; do
-    [ -f "$f" ] && sed -i "s/@PGPORT@/$PGPORT/g; s/@LDAPPORT@/$LDAPPORT/g" "$f"
+    [ -f "$f" ] && sed -i "s/@PGPORT@/$PGPORT/g; s/@LDAPPORT@/$LDAPPORT/g; s/@SMTPPORT@/$SMTPPORT/g" "$f"
 done
 
 dotnet test tests/FoundationLib.Tests --no-build
