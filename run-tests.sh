@@ -54,3 +54,4 @@ for f in tests/*/bin/Debug/*/*.config tests/*/bin/Debug/*/*.cfg.xml; do
 done
 
 dotnet test tests/FoundationLib.Tests --no-build
+dotnet test tests/FoundationLib.Web.Tests --no-build

@@ -44,7 +44,10 @@ namespace FoundationLib.Elrinor {
             if(factory == null)
                 throw new ArgumentNullException("factory");
 
-            if(instance == null) instance = factory.Create();
+            if(instance == null) {
+                instance = factory.Create();
+                instance.SetUp();
+            }
         }
 
         protected abstract void SetUp();

@@ -1,5 +1,6 @@
 namespace FoundationLib.Elrinor.Authorisation {
     using Configuration;
+    using AuthorisationConfigElement = FoundationLib.Authorisation.Configuration.AuthorisationConfigElement;
 
 
     /// <summary>

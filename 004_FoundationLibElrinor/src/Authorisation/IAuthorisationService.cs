@@ -1,4 +1,5 @@
 using FoundationLib.Elrinor.Authorisation.Configuration;
+using AuthorisationConfigElement = FoundationLib.Authorisation.Configuration.AuthorisationConfigElement;
 
 namespace FoundationLib.Elrinor.Authorisation
 {

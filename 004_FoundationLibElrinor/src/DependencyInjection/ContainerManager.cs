@@ -2,6 +2,8 @@ namespace FoundationLib.Elrinor.DependencyInjection {
     using System.Collections.Generic;
     using Configuration;
     using System;
+    using ContainerConfigElement = FoundationLib.Common.DependencyInjection.Configuration.IocConfigElement;
+    using IContainer = FoundationLib.Common.DependencyInjection.IIocContainer;
 
     public static class ContainerManager
     {

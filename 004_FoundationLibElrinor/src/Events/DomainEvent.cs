@@ -3,6 +3,7 @@ namespace FoundationLib.Elrinor.Events {
     using System.Collections.Generic;
     using DependencyInjection;
     using Data;
+    using IContainer = FoundationLib.Common.DependencyInjection.IIocContainer;
 
 
     public abstract class DomainEvent : IDomainEvent

@@ -3,6 +3,8 @@ namespace FoundationLib.Elrinor.Logging {
     using System.Collections.Generic;
     using Configuration;
     using System.Linq;
+    using ITechnicalLogger = FoundationLib.Logging.ITechnicalLogger;
+    using LoggerConfigElement = FoundationLib.Logging.Configuration.LoggerConfigElement;
 
     public static class LogManager
     {

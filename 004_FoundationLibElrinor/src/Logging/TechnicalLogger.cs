@@ -1,6 +1,8 @@
 namespace FoundationLib.Elrinor.Logging {
     using System;
     using Configuration;
+    using ITechnicalLogger = FoundationLib.Logging.ITechnicalLogger;
+    using LoggerConfigElement = FoundationLib.Logging.Configuration.LoggerConfigElement;
 
 
     /// <summary>

@@ -3,6 +3,7 @@ namespace FoundationLib.Elrinor.Authorisation.Configuration {
     using System.Collections.Generic;
     using System.Configuration;
     using System.Linq;
+    using AuthorisationConfigElement = FoundationLib.Authorisation.Configuration.AuthorisationConfigElement;
 
     public class AuthorisationConfigCollection : ConfigurationElementCollection, IEnumerable<AuthorisationConfigElement>
     {

@@ -2,6 +2,7 @@ namespace FoundationLib.Elrinor.DependencyInjection.Configuration {
     using System.Configuration;
     using System.Linq;
     using System.Collections.Generic;
+    using ContainerConfigElement = FoundationLib.Common.DependencyInjection.Configuration.IocConfigElement;
 
 
     public class ContainerConfigElementCollection : ConfigurationElementCollection, IEnumerable<ContainerConfigElement>

@@ -1,6 +1,7 @@
 namespace FoundationLib.Elrinor.Logging.Configuration {
     using System.Configuration;
     using System.Collections.Generic;
+    using LoggerConfigElement = FoundationLib.Logging.Configuration.LoggerConfigElement;
 
 
     public class LoggerCollection : ConfigurationElementCollection, IEnumerable<LoggerConfigElement>
