@@ -2,56 +2,10 @@
 # Installs what the tests need, starts their services on 127.0.0.1, builds everything and runs
 # every test project. Used by the README and by .ci/run.
 set -e
-cd "$(dirname "$0")"
-ROOT=$(pwd)
-export DEBIAN_FRONTEND=noninteractive
-
-# Debian packages the tests need, installed when missing.
-NEED=""
-for p in postgresql-15 slapd ldap-utils mono-devel libmono-system-web-mvc3.0-cil; do
-    dpkg -s "$p" >/dev/null 2>&1 || NEED="$NEED $p"
-done
-if [ -n "$NEED" ]; then
-    apt-get update -qq
-    apt-get install -y -qq $NEED >/dev/null
-fi
-
-free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
-RUN=$(mktemp -d /tmp/foundationlib.XXXXXX)
-chmod 755 "$RUN"
-cleanup() {
-    [ -n "$PGDATA" ] && su postgres -c "/usr/lib/postgresql/15/bin/pg_ctl -D $PGDATA -m immediate stop" >/dev/null 2>&1 || true
-    [ -f "$RUN/slapd.pid" ] && kill "$(cat "$RUN/slapd.pid")" 2>/dev/null || true
-    rm -rf "$RUN"
-}
-trap cleanup EXIT
-
-# PostgreSQL for the Data tests: a fresh data folder, run as user postgres.
-PGPORT=$(free_port)
-PGDATA=$RUN/pg
-mkdir "$PGDATA" && chown postgres "$PGDATA"
-su postgres -c "/usr/lib/postgresql/15/bin/initdb -D $PGDATA -A trust -U postgres" >/dev/null
-su postgres -c "/usr/lib/postgresql/15/bin/pg_ctl -D $PGDATA -l $PGDATA/log -w -o '-p $PGPORT -k $PGDATA -c listen_addresses=127.0.0.1' start" >/dev/null
-psql -h 127.0.0.1 -p "$PGPORT" -U postgres -qc "CREATE DATABASE foundation"
-
-# slapd for the Authorisation tests: the directory in tests/ldap, seeded with slapadd.
-LDAPPORT=$(free_port)
-SMTPPORT=$(free_port)   # netDumbster, started by the Mail tests
-mkdir "$RUN/ldap"
-sed "s#@RUN@#$RUN#g" tests/ldap/slapd.conf > "$RUN/slapd.conf"
-slapadd -q -f "$RUN/slapd.conf" -l tests/ldap/seed.ldif
-slapd -f "$RUN/slapd.conf" -h "ldap://127.0.0.1:$LDAPPORT/"
-for i in $(seq 50); do
-    ldapsearch -x -H "ldap://127.0.0.1:$LDAPPORT/" -b dc=example,dc=org -s base >/dev/null 2>&1 && break
-    sleep 0.2
-done
+. "$(dirname "$0")/services.sh"
 
 dotnet build FoundationLib.sln
-
-# The built configuration points at the ports chosen above.
-for f in tests/*/bin/Debug/*/*.config tests/*/bin/Debug/*/*.cfg.xml; do
-    [ -f "$f" ] && sed -i "s/@PGPORT@/$PGPORT/g; s/@LDAPPORT@/$LDAPPORT/g; s/@SMTPPORT@/$SMTPPORT/g" "$f"
-done
+fill_ports tests
 
 dotnet test tests/FoundationLib.Tests --no-build
 dotnet test tests/FoundationLib.Web.Tests --no-build
