@@ -30,11 +30,12 @@ namespace FoundationLib.Tests
             session.Flush();
 
             var widget = new Widget { Name = "first" };
+            ITransaction transaction = session.BeginTransaction();
             session.Save(widget);
             Assert.True(manager.Session.Contains(widget));
-            // The configured flush mode is Commit: a query does not flush the pending insert.
+            // The configured flush mode is Commit: a query in the transaction does not flush the pending insert.
             Assert.Equal(0, Count(session, "first"));
-            session.Flush();
+            transaction.Commit();
             Assert.Equal(1, Count(session, "first"));
 
             session.Evict(widget);
@@ -49,7 +50,7 @@ namespace FoundationLib.Tests
             session.Flush();
             Assert.Equal(0, Count(session, "renamed"));
 
-            ITransaction transaction = session.BeginTransaction();
+            transaction = session.BeginTransaction();
             session.Save(new Widget { Name = "kept" });
             transaction.Commit();
             transaction = session.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
