@@ -5,7 +5,7 @@
 cd "$(dirname "${BASH_SOURCE[0]}")"
 export DEBIAN_FRONTEND=noninteractive
 
-# Debian packages the tests need, installed when missing.
+# Debian packages the tests and the example need, installed when missing.
 NEED=""
 for p in postgresql-15 slapd ldap-utils mono-devel libmono-system-web-mvc3.0-cil python3-aiosmtpd; do
     dpkg -s "$p" >/dev/null 2>&1 || NEED="$NEED $p"
