@@ -7,7 +7,7 @@ export DEBIAN_FRONTEND=noninteractive
 
 # Debian packages the tests and the example need, installed when missing.
 NEED=""
-for p in postgresql-15 slapd ldap-utils mono-devel libmono-system-web-mvc3.0-cil python3-aiosmtpd; do
+for p in postgresql-15 slapd ldap-utils openssl mono-devel libmono-system-web-mvc3.0-cil python3-aiosmtpd; do
     dpkg -s "$p" >/dev/null 2>&1 || NEED="$NEED $p"
 done
 if [ -n "$NEED" ]; then
@@ -33,15 +33,19 @@ su postgres -c "/usr/lib/postgresql/15/bin/initdb -D $PGDATA -A trust -U postgre
 su postgres -c "/usr/lib/postgresql/15/bin/pg_ctl -D $PGDATA -l $PGDATA/log -w -o '-p $PGPORT -k $PGDATA -c listen_addresses=127.0.0.1' start" >/dev/null
 psql -h 127.0.0.1 -p "$PGPORT" -U postgres -qc "CREATE DATABASE foundation"
 
-# slapd for the Authorisation tests and the example: the directory in tests/ldap, seeded with slapadd.
+# slapd for the Authorisation tests and the example: the directory in tests/ldap, seeded with slapadd,
+# over LDAPS with a certificate made for this run, which the LDAP clients trust through LDAPTLS_CACERT.
 LDAPPORT=$(free_port)
 SMTPPORT=$(free_port)   # netDumbster in the Mail tests, aiosmtpd for the example
 mkdir "$RUN/ldap"
+openssl req -x509 -newkey rsa:2048 -nodes -days 1 -subj /CN=127.0.0.1 -addext subjectAltName=IP:127.0.0.1 \
+    -keyout "$RUN/ldap-key.pem" -out "$RUN/ldap-cert.pem" 2>/dev/null
+export LDAPTLS_CACERT=$RUN/ldap-cert.pem
 sed "s#@RUN@#$RUN#g" tests/ldap/slapd.conf > "$RUN/slapd.conf"
 slapadd -q -f "$RUN/slapd.conf" -l tests/ldap/seed.ldif
-slapd -f "$RUN/slapd.conf" -h "ldap://127.0.0.1:$LDAPPORT/"
+slapd -f "$RUN/slapd.conf" -h "ldaps://127.0.0.1:$LDAPPORT/"
 for i in $(seq 50); do
-    ldapsearch -x -H "ldap://127.0.0.1:$LDAPPORT/" -b dc=example,dc=org -s base >/dev/null 2>&1 && break
+    ldapsearch -x -H "ldaps://127.0.0.1:$LDAPPORT/" -b dc=example,dc=org -s base >/dev/null 2>&1 && break
     sleep 0.2
 done
 

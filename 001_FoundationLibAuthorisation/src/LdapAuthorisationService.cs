@@ -22,6 +22,8 @@ namespace FoundationLib.Authorisation
                 using (LdapConnection connection = new LdapConnection(identifier))
                 {
                     connection.AuthType = AuthType.Basic;
+                    // Basic binds send passwords as they are, so they only go over LDAPS.
+                    connection.SessionOptions.SecureSocketLayer = true;
                     connection.Bind(new NetworkCredential(Configuration.BindUserDn, Configuration.BindUserPassword));
 
                     var filter = String.Format("(&(objectClass=Person)({0}={1}))", Configuration.UidAttribute, EscapeFilterValue(username));

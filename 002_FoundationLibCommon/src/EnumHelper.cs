@@ -25,9 +25,10 @@ namespace FoundationLib.Common
 
             if (flagsAttribute == null)
             {
-                // enum value represents a single value
+                // enum value represents a single value; an undefined value has no name
                 var enumValueName = Enum.GetName(enumType, value);
-                enumValueNames.Add(enumValueName);
+                if (enumValueName != null)
+                    enumValueNames.Add(enumValueName);
             }
             else
             {

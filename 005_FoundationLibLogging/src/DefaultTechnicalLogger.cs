@@ -59,9 +59,10 @@ namespace FoundationLib.Logging
             // Reuses the plain overload so null-message and category handling stay identical.
             LogEntry entry = CreateEntry(message, type);            
             // Exception text follows the message after a blank line, e.g. "Failed" becomes
-            // "Failed", an empty line, then the exception's ToString. A null exception throws
-            // here.
-            entry.Message = entry.Message + Environment.NewLine + Environment.NewLine + ex.ToString();
+            // "Failed", an empty line, then the exception's ToString. A null exception adds
+            // nothing.
+            if (ex != null)
+                entry.Message = entry.Message + Environment.NewLine + Environment.NewLine + ex.ToString();
             
             return entry;
         }

@@ -160,32 +160,38 @@ namespace FoundationLib.Logging
 
             if (type == TECH_LOGGER_DISCR)
             {
-                // Check-then-add on a static dictionary is unsynchronised; concurrent first calls
-                // can race.
-                if (!technicalLoggers.ContainsKey(ty))
+                // The cache is locked while it is checked and filled, so concurrent first calls
+                // create one logger.
+                lock (technicalLoggers)
                 {
-                    // Needs a public parameterless constructor; a type without one throws
-                    // MissingMethodException here.
-                    var logger = Activator.CreateInstance(ty) as ITechnicalLogger;
-                    // Configuration is injected before caching, so the cached instance always has
-                    // the entry it was first created for.
-                    logger.Configuration = config;
+                    if (!technicalLoggers.ContainsKey(ty))
+                    {
+                        // Needs a public parameterless constructor; a type without one throws
+                        // MissingMethodException here.
+                        var logger = Activator.CreateInstance(ty) as ITechnicalLogger;
+                        // Configuration is injected before caching, so the cached instance always
+                        // has the entry it was first created for.
+                        logger.Configuration = config;
 
-                    technicalLoggers.Add(ty, logger);
+                        technicalLoggers.Add(ty, logger);
+                    }
+                    return technicalLoggers[ty];
                 }
-                return technicalLoggers[ty];
             }
             else if (type == BUSI_LOGGER_DISCR)
             {
-                if (!businessLoggers.ContainsKey(ty))
+                lock (businessLoggers)
                 {
-                    // No configuration is passed to business loggers, and those needing a
-                    // data-access object must obtain it themselves.
-                    var logger = Activator.CreateInstance(ty) as IBusinessLogger;
-                    businessLoggers.Add(ty, logger);
-                }
+                    if (!businessLoggers.ContainsKey(ty))
+                    {
+                        // No configuration is passed to business loggers, and those needing a
+                        // data-access object must obtain it themselves.
+                        var logger = Activator.CreateInstance(ty) as IBusinessLogger;
+                        businessLoggers.Add(ty, logger);
+                    }
 
-                return businessLoggers[ty];
+                    return businessLoggers[ty];
+                }
             }
             
             return null;

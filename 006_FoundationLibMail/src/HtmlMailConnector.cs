@@ -47,10 +47,12 @@ namespace FoundationLib.Mail
             }
 
             // The log list and the completion handler exist only when asynchronous sending is
-            // enabled; otherwise AsyncLog stays null.
+            // enabled; otherwise AsyncLog stays null. Each new client gets the handler, and the
+            // log is kept across them.
             if (config.Smtp.EnableAsyncSend)
             {
-                asyncLog = new List<Tuple<string, DateTime, bool, object>>();
+                if (asyncLog == null)
+                    asyncLog = new List<Tuple<string, DateTime, bool, object>>();
                 client.SendCompleted += AsyncSendCompleted;
             }
 
@@ -61,13 +63,17 @@ namespace FoundationLib.Mail
         {
             // Each entry holds the user state given to SendAsync (the joined recipients), the
             // completion time, success (neither cancelled nor failed), and the error or a
-            // cancellation note.
-            asyncLog.Add(
-                Tuple.Create(
-                    e.UserState as string,
-                    DateTime.Now,
-                    !e.Cancelled && e.Error == null,
-                    !e.Cancelled ? e.Error : (object)"Operation cancelled by user."));
+            // cancellation note. Sends complete on their own threads, hence the lock.
+            lock (asyncLog)
+                asyncLog.Add(
+                    Tuple.Create(
+                        e.UserState as string,
+                        DateTime.Now,
+                        !e.Cancelled && e.Error == null,
+                        !e.Cancelled ? e.Error : (object)"Operation cancelled by user."));
+
+            // The client served this one send only (see Send).
+            ((SmtpClient)sender).Dispose();
         }
 
         public IList<Tuple<string, DateTime, bool, object>> AsyncLog
@@ -78,6 +84,9 @@ namespace FoundationLib.Mail
         public void Close()
         {
             client.Dispose();
+            // A new client, configured on the next Send, lets the connector be opened again.
+            client = new SmtpClient();
+            isConfigured = false;
             isOpen = false;
         }
 
@@ -117,10 +126,16 @@ namespace FoundationLib.Mail
                 var timestamp = string.Join("; ", recipients);
 
                 client.SendAsync(mailMessage, timestamp);
+
+                // A client runs one asynchronous send at a time, so the next Send gets a new one;
+                // this one is disposed when its send completes.
+                client = new SmtpClient();
+                isConfigured = false;
             }
             else
             {
-                client.Send(mailMessage);
+                using (mailMessage)
+                    client.Send(mailMessage);
             }
         }
 

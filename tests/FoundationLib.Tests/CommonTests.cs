@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
+using System.Threading.Tasks;
 using FoundationLib.Common;
 using FoundationLib.Common.Attributes;
 using FoundationLib.Common.Calendar;
@@ -68,6 +69,7 @@ namespace FoundationLib.Tests
             Assert.Equal("Rouge", EnumHelper.GetDisplayName(typeof(Colour), "fr", Colour.Red));
             Assert.Equal("Red", EnumHelper.GetDisplayName(typeof(Colour), "de", Colour.Red));
             Assert.Equal("Green", EnumHelper.GetDisplayName(typeof(Colour), Colour.Green));
+            Assert.Equal("", EnumHelper.GetDisplayName(typeof(Colour), (Colour)7));
             Assert.Equal("Reading, Write", EnumHelper.GetDisplayName(typeof(Access), Access.Read | Access.Write));
             Assert.Equal(new[] { "Dark red", "Green" }, EnumHelper.GetDisplayNames(typeof(Colour)));
             Assert.Equal(new[] { "Rouge", "Green" }, EnumHelper.GetDisplayNames(typeof(Colour), "fr"));
@@ -133,10 +135,14 @@ namespace FoundationLib.Tests
             list.Add("even", 2);
             list.Add("odd", 3);
             list.Remove(1);
+            list.Add(null, 4);
+            list.Add("even", 6);
+            list.Add(null, 5);
 
-            Assert.Equal(new[] { "odd", "even" }, list.Select(g => g.Key));
+            Assert.Equal(new[] { "odd", "even", null }, list.Select(g => g.Key));
             Assert.Equal(new[] { 3 }, list.First());
-            Assert.Equal(new[] { 2 }, list.Last());
+            Assert.Equal(new[] { 2, 6 }, list.ElementAt(1));
+            Assert.Equal(new[] { 4, 5 }, list.Last());
         }
 
         [Fact]
@@ -168,13 +174,12 @@ namespace FoundationLib.Tests
         }
 
         [Fact]
-        public void AFailingSourceGivesAnEmptyPage()
+        public void AFailingSourceRaisesItsError()
         {
             IEnumerable<int> failing = Enumerable.Range(1, 3).Select(x => 10 / (x - 2));
-            var page = failing.ToPagedList(1, 2);
 
-            Assert.Empty(page);
-            Assert.Equal(0, page.TotalItemCount);
+            Assert.IsType<DivideByZeroException>(Assert.Throws<InvalidOperationException>(() => failing.ToPagedList(1, 2)).InnerException);
+            Assert.IsType<DivideByZeroException>(Assert.Throws<InvalidOperationException>(() => failing.AsQueryable().ToPagedList(1, 2)).InnerException);
         }
 
         [Fact]
@@ -207,6 +212,11 @@ namespace FoundationLib.Tests
         [Fact]
         public void IocManagerCreatesTheConfiguredContainers()
         {
+            // The process's first calls, made at once, create each configured container once.
+            var firstCalls = Enumerable.Range(0, 4).Select(i => Task.Factory.StartNew(() => IocManager.GetContainer("main"), TaskCreationOptions.LongRunning)).ToArray();
+            Assert.Single(Task.WhenAll(firstCalls).Result.Distinct());
+            Assert.Equal(2, TestContainer.Initialisations);
+
             var main = IocManager.GetContainer("main");
             var other = IocManager.GetContainer("other");
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using FoundationLib.Logging;
 using log4net.Appender;
 using log4net.Config;
@@ -12,6 +14,13 @@ namespace FoundationLib.Tests
 {
     public class AuditLogger : BusinessLogger
     {
+        public override void Log(LogItem item) { }
+    }
+
+    // Takes a while to create, so that concurrent first calls overlap.
+    public class SlowLogger : BusinessLogger
+    {
+        public SlowLogger() { Thread.Sleep(200); }
         public override void Log(LogItem item) { }
     }
 
@@ -52,6 +61,9 @@ namespace FoundationLib.Tests
             Assert.Null(LogManager.GetBusinessLogger("technical"));
             Assert.Null(LogManager.GetTechnicalLogger("notTechnical"));
             Assert.Null(LogManager.GetBusinessLogger("unknownType"));
+
+            var firstCalls = Enumerable.Range(0, 4).Select(i => Task.Factory.StartNew(() => LogManager.GetBusinessLogger("slow"), TaskCreationOptions.LongRunning)).ToArray();
+            Assert.Single(Task.WhenAll(firstCalls).Result.Distinct());
         }
 
         [Fact]

@@ -153,14 +153,18 @@ namespace FoundationLib.Tests
                 Assert.Null(connector.AsyncLog);
                 connector.Close();
                 Assert.False(connector.IsOpen);
+
+                connector.Open();
+                connector.Send(new[] { "carol@example.org" }, "Again", "<b>Hi</b>");
             }
 
-            var message = server.ReceivedEmail.Single();
+            Assert.Equal(new[] { "Again", "Hello" }, server.ReceivedEmail.Select(m => m.Headers["Subject"]).OrderBy(s => s));
+            var message = server.ReceivedEmail.Single(m => m.Headers["Subject"] == "Hello");
             Assert.Equal(new[] { "alice@example.org", "bob@example.org" }, message.ToAddresses.Select(a => a.ToString()));
             Assert.Equal("noreply@example.org", message.FromAddress.ToString());
             Assert.Contains("Foundation", message.Headers["From"]);
             Assert.Contains("Content-Type: text/html", message.Data);
-            Assert.Equal("<b>Hi</b>", Body(0));
+            Assert.Equal("<b>Hi</b>", message.MessageParts[0].BodyData);
         }
 
         [Fact]
@@ -171,16 +175,17 @@ namespace FoundationLib.Tests
                 using (var connector = new HtmlMailConnector())
                 {
                     connector.Send(new[] { "alice@example.org", "bob@example.org" }, "Later", "<i>async</i>");
-                    for (int i = 0; i < 100 && connector.AsyncLog.Count == 0; i++)
+                    connector.Send(new[] { "carol@example.org" }, "Later", "<i>async</i>");
+                    for (int i = 0; i < 100 && connector.AsyncLog.Count < 2; i++)
                         Thread.Sleep(50);
 
-                    var entry = connector.AsyncLog.Single();
-                    Assert.Equal("alice@example.org; bob@example.org", entry.Item1);
+                    var entry = connector.AsyncLog.Single(e => e.Item1 == "alice@example.org; bob@example.org");
                     Assert.True(entry.Item3);
                     Assert.Null(entry.Item4);
+                    Assert.True(connector.AsyncLog.Single(e => e.Item1 == "carol@example.org").Item3);
                 }
             });
-            Assert.Equal("Later", server.ReceivedEmail.Single().Headers["Subject"]);
+            Assert.Equal(new[] { "Later", "Later" }, server.ReceivedEmail.Select(m => m.Headers["Subject"]));
         }
 
         [Fact]

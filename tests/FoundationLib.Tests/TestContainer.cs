@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using FoundationLib.Common.DependencyInjection;
 
 namespace FoundationLib.Tests
@@ -10,12 +11,15 @@ namespace FoundationLib.Tests
     {
         private readonly List<object> components = new List<object>();
 
+        // Initialise takes a while, as real containers do, and is counted.
+        public static int Initialisations;
+
         public bool Initialised { get; private set; }
         public bool Disposed { get; private set; }
 
         public void Add(object component) { components.Add(component); }
 
-        public void Initialise() { Initialised = true; }
+        public void Initialise() { Thread.Sleep(50); Interlocked.Increment(ref Initialisations); Initialised = true; }
 
         public T Resolve<T>() { return components.OfType<T>().First(); }
         public T Resolve<T>(string key) { return Resolve<T>(); }

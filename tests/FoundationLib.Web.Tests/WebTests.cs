@@ -17,6 +17,7 @@ namespace FoundationLib.Web.Tests
     public class Order
     {
         public IEnumerable<string> Extras { get; set; }
+        public IEnumerable<int> Counts { get; set; }
         public Customer Customer { get; set; }
     }
 
@@ -62,7 +63,7 @@ namespace FoundationLib.Web.Tests
             string ajax = WebHost.Ajax(http).ImageActionLink("~/img/edit.png", "Edit", "Edit", "Orders", new { id = 5 }, Replace, new { @class = "icon" }).ToHtmlString();
 
             string image = "<img alt=\"Edit\" class=\"icon\" src=\"/img/edit.png\" title=\"Edit\" />";
-            Assert.Equal("<a class=\"icon\" href=\"/Orders/Edit/5\">" + image + "</a>", html);
+            Assert.Equal("<a href=\"/Orders/Edit/5\">" + image + "</a>", html);
             Assert.Equal("<a href=\"/Orders/Edit/5\" " + OnClick + ">" + image + "</a>", ajax);
         }
 
@@ -100,6 +101,12 @@ namespace FoundationLib.Web.Tests
             Assert.Equal("<input name=\"Extras\" type=\"checkbox\" value=\"tea\">Tea</input><br/>"
                 + "<input checked=\"checked\" name=\"Extras\" type=\"checkbox\" value=\"cake\">Cake &amp; cream</input><br/>",
                 html.CheckBoxListFor(o => o.Extras, items).ToHtmlString());
+
+            var counts = new[] { new CheckBoxListItem { Value = "1", Text = "One" }, new CheckBoxListItem { Value = "2", Text = "Two" } };
+            Assert.Equal("<input name=\"Counts\" type=\"checkbox\" value=\"1\">One</input><br/>"
+                + "<input checked=\"checked\" name=\"Counts\" type=\"checkbox\" value=\"2\">Two</input><br/>",
+                WebHost.Html(new TestHttpContext(), new Order { Counts = new[] { 2 } }).CheckBoxListFor(o => o.Counts, counts).ToHtmlString());
+            Assert.DoesNotContain("checked", WebHost.Html<Order>(new TestHttpContext(), null).CheckBoxListFor(o => o.Extras, items).ToHtmlString());
         }
 
         [Fact]
@@ -109,6 +116,7 @@ namespace FoundationLib.Web.Tests
 
             Assert.Equal("<select name=\"size\"><option value=\"Small\">Small</option><option selected=\"selected\" value=\"Large\">Large</option></select>",
                 html.EnumDropDownList(typeof(Size), "Large", new { name = "size" }).ToHtmlString());
+            Assert.Contains("<option selected=\"selected\" value=\"Large\">", html.EnumDropDownList(typeof(Size), Size.Large).ToHtmlString());
             Assert.Equal("", html.EnumDropDownList(typeof(string), "Large").ToHtmlString());
         }
 
@@ -123,6 +131,8 @@ namespace FoundationLib.Web.Tests
             Assert.Equal("see <a href='" + url + "' target='_blank' title='" + url + "'>" + url.Substring(0, 50) + "...</a>"
                 + " and <a href='http://b.example.org/x' target='_blank' title='http://b.example.org/x'>http://b.example.org/x</a>",
                 html.Encode("see " + url + " and http://b.example.org/x", HtmlEncodeOptions.ParseUrls));
+            Assert.Equal("<a href='http://b.example.org/x' target='_blank' title='http://b.example.org/x'>http://b.example.org/x</a>&nbsp;next",
+                html.Encode("http://b.example.org/x next", HtmlEncodeOptions.PreserveWhiteSpace | HtmlEncodeOptions.ParseUrls));
         }
 
         [Fact]
@@ -158,14 +168,14 @@ namespace FoundationLib.Web.Tests
             Assert.True(http.TestResponse.Cleared);
             Assert.Equal(HttpCacheability.NoCache, http.TestResponse.CachePolicy.Cacheability);
             Assert.Equal("text/plain", http.TestResponse.ContentType);
-            Assert.Equal("attachment;filename=a.txt", http.TestResponse.HeaderValues["content-disposition"]);
+            Assert.Equal("attachment;filename=\"a.txt\";filename*=UTF-8''a.txt", http.TestResponse.HeaderValues["content-disposition"]);
             Assert.Equal("hello", Encoding.ASCII.GetString(http.TestResponse.Output.ToArray()));
 
             var secure = new TestHttpContext();
             secure.TestRequest.Secure = true;
             new BinaryResult("application/pdf", "~/files/report.pdf").ExecuteResult(new ControllerContext { HttpContext = secure });
             Assert.Null(secure.TestResponse.CachePolicy.Cacheability);
-            Assert.Equal("inline;filename=report.pdf", secure.TestResponse.HeaderValues["content-disposition"]);
+            Assert.Equal("inline;filename=\"report.pdf\";filename*=UTF-8''report.pdf", secure.TestResponse.HeaderValues["content-disposition"]);
             Assert.Equal("/files/report.pdf", secure.TestResponse.TransmittedFile);
 
             var plain = new TestHttpContext();

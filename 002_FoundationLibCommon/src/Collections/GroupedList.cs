@@ -22,11 +22,11 @@ namespace FoundationLib.Common.Collections
 
         /// <summary>
         /// Groups keep the order their keys first arrived in; lookup is a linear scan using
-        /// Key.Equals.
+        /// Object.Equals, so a null key is a key like any other.
         /// </summary>
         public void Add(TKey key, TElement element)
         {
-            var item = items.Where(x => x.Key.Equals(key)).FirstOrDefault();
+            var item = items.Where(x => Object.Equals(x.Key, key)).FirstOrDefault();
             if (item != null)
                 item.Add(element);
             else

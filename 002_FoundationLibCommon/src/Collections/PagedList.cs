@@ -154,10 +154,10 @@ namespace FoundationLib.Common.Collections
 
                 return new PagedList<T>(pageItems, pageIndex, pageSize, totalItemCount);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any failure yields an empty page with a zero total instead of an exception.
-                return new PagedList<T>(new T[] { }, pageIndex, pageSize, 0);
+                // A failure is raised, so that it is not taken for an empty page.
+                throw new InvalidOperationException("Could not count the items to page.", ex);
             }
         }
 
@@ -186,9 +186,9 @@ namespace FoundationLib.Common.Collections
 
                 return new PagedList<T>(pageItems, pageIndex, pageSize, totalItemCount);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return new PagedList<T>(new T[] { }, pageIndex, pageSize, 0);
+                throw new InvalidOperationException("Could not count the items to page.", ex);
             }
         }
 

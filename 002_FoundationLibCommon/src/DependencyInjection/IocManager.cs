@@ -18,6 +18,7 @@ namespace FoundationLib.Common.DependencyInjection
         /// </summary>
         private static IocConfigSection configuration;
         private static Dictionary<string, IIocContainer> containers;
+        private static readonly object syncRoot = new object();
 
         #endregion
 
@@ -77,34 +78,40 @@ namespace FoundationLib.Common.DependencyInjection
 
         private static void EnsureContainersCreated()
         {
-            IocManager.EnsureConfigurationLoaded();
-
-            // if we already have created the containers, don't
-            // run this method again
-            if (IocManager.containers.Count > 0)
-                return;
-
-            // Creation is not synchronised; concurrent first calls can initialise containers more
-            // than once.
-            foreach (IocConfigElement config in IocManager.configuration.Containers)
+            // One caller at a time, so concurrent first calls create the containers once.
+            lock (IocManager.syncRoot)
             {
-                // attempt to load the container implementation Type
-                Type implType = Type.GetType(config.Implementation, true, true);
+                IocManager.EnsureConfigurationLoaded();
 
-                // create an instance of the object
-                IIocContainer container = Activator.CreateInstance(implType) as IIocContainer;
+                // if we already have created the containers, don't
+                // run this method again
+                if (IocManager.containers.Count > 0)
+                    return;
 
-                if (container == null)
-                    throw new InvalidCastException(String.Format("{0} does not implement the IIocContainer interface.", implType.Name));
+                // Kept only once all of them were created, so a failure leaves none behind and the
+                // next call tries them all again.
+                var created = new Dictionary<string, IIocContainer>();
+                foreach (IocConfigElement config in IocManager.configuration.Containers)
+                {
+                    // attempt to load the container implementation Type
+                    Type implType = Type.GetType(config.Implementation, true, true);
 
-                // initialise the container
-                container.Initialise();
+                    // create an instance of the object
+                    IIocContainer container = Activator.CreateInstance(implType) as IIocContainer;
 
-                // add the container to the application's ioc manager
-                if (!IocManager.containers.ContainsKey(config.Name))
-                    IocManager.containers.Add(config.Name, container);
-                else
-                    IocManager.containers[config.Name] = container;
+                    if (container == null)
+                        throw new InvalidCastException(String.Format("{0} does not implement the IIocContainer interface.", implType.Name));
+
+                    // initialise the container
+                    container.Initialise();
+
+                    // add the container to the application's ioc manager
+                    if (!created.ContainsKey(config.Name))
+                        created.Add(config.Name, container);
+                    else
+                        created[config.Name] = container;
+                }
+                IocManager.containers = created;
             }
         }
 

@@ -26,7 +26,10 @@ namespace FoundationLib.Common.Domain
         public static void Clear(bool disposeContainer)
         {
             if (disposeContainer && container != null)
+            {
                 container.Dispose();
+                container = null;
+            }
 
             // Drops only the calling thread's registered actions.
             actions = null;

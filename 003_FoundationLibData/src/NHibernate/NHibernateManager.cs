@@ -14,11 +14,15 @@ namespace FoundationLib.Data.NHibernate
         {
             get
             {
-                // One shared manager is created on first read. Its constructor reads the
-                // configuration, so a missing section throws here.
-                if (sessionManager == null)
+                // One shared manager is created on first read, under a lock so that concurrent
+                // first reads create one. Its constructor reads the configuration, so a missing
+                // section throws here.
+                lock (syncRoot)
                 {
-                    sessionManager = new NHibernateSessionManager();
+                    if (sessionManager == null)
+                    {
+                        sessionManager = new NHibernateSessionManager();
+                    }
                 }
                 return sessionManager;
             }
@@ -29,6 +33,7 @@ namespace FoundationLib.Data.NHibernate
         #region Data Members
 
         private static ISessionManager sessionManager = null;
+        private static readonly object syncRoot = new object();
 
         #endregion Data Members
     }

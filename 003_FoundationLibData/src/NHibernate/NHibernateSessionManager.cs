@@ -107,9 +107,13 @@ namespace FoundationLib.Data.NHibernate
         /// <returns>An instance of ISession.</returns>
         public ISession Bind()
         {
-            if (sessionFactory == null)
+            // Locked, so that concurrent first binds build one factory.
+            lock (syncRoot)
             {
-                Initialise();
+                if (sessionFactory == null)
+                {
+                    Initialise();
+                }
             }
 
             // CurrentSessionContext needs a current session context class set in the NHibernate
@@ -193,6 +197,7 @@ namespace FoundationLib.Data.NHibernate
         // see http://nhibernate.sourceforge.net/frequently-asked-questions.html
         private global::NHibernate.ISessionFactory sessionFactory = null;
         private NHibernateConfigSection configuration;
+        private readonly object syncRoot = new object();
 
         #endregion Data Members
 

@@ -9,6 +9,7 @@ namespace FoundationLib.Elrinor.DependencyInjection {
     {
         private static ContainerConfigSection configuration;
         private static Dictionary<string, IContainer> containers;
+        private static readonly object syncRoot = new object();
 
         /// <summary>
         /// Containers are filled once from configuration and then shared by every caller.
@@ -30,28 +31,35 @@ namespace FoundationLib.Elrinor.DependencyInjection {
 
         private static void EnsureContainersCreated()
         {
-            EnsureConfigurationLoaded();
+            // One caller at a time, so concurrent first calls build the containers once.
+            lock(syncRoot) {
+                EnsureConfigurationLoaded();
 
-            // A non-empty dictionary means containers were already built, so configuration is read
-            // only once.
-            if(containers.Count > 0) return;
+                // A non-empty dictionary means containers were already built, so configuration is
+                // read only once.
+                if(containers.Count > 0) return;
 
-            foreach (ContainerConfigElement element in configuration.Containers) {
-                // The type name is matched case-insensitively, and an unknown type throws.
-                var type = Type.GetType(element.Implementation, true, true);
-                var container = Activator.CreateInstance(type) as IContainer;
-                if(container == null)
-                    throw new InvalidCastException(string.Format(
-                        "{0} does not implement the IIocContainer interface.", type.Name
-                        ));
+                // Kept only once all of them were built, so a failure leaves none behind and the
+                // next call tries them all again.
+                var created = new Dictionary<string, IContainer>();
+                foreach (ContainerConfigElement element in configuration.Containers) {
+                    // The type name is matched case-insensitively, and an unknown type throws.
+                    var type = Type.GetType(element.Implementation, true, true);
+                    var container = Activator.CreateInstance(type) as IContainer;
+                    if(container == null)
+                        throw new InvalidCastException(string.Format(
+                            "{0} does not implement the IIocContainer interface.", type.Name
+                            ));
 
-                container.Initialise();
+                    container.Initialise();
 
-                // If a name is repeated, the later container replaces the earlier one.
-                if (!containers.ContainsKey(element.Name))
-                    containers.Add(element.Name, container);
-                else
-                    containers[element.Name] = container;
+                    // If a name is repeated, the later container replaces the earlier one.
+                    if (!created.ContainsKey(element.Name))
+                        created.Add(element.Name, container);
+                    else
+                        created[element.Name] = container;
+                }
+                containers = created;
             }
         }
 

@@ -44,9 +44,11 @@ namespace FoundationLib.Elrinor.Events {
 
         public static void Clear(bool disposeContainer)
         {
-            // The container reference is kept even after it has been disposed.
-            if(disposeContainer && container != null)
+            // A disposed container is dropped, so no later Raise resolves handlers from it.
+            if(disposeContainer && container != null) {
                 container.Dispose();
+                container = null;
+            }
                 
             // Clears only the calling thread's delegates.
             actions = null;

@@ -81,24 +81,30 @@ namespace FoundationLib.Elrinor.Logging {
 
             // Loggers are cached per implementation type, not per name, so two names sharing a
             // type get the same instance and the first element's configuration.
+            // Each cache is locked while it is checked and filled, so concurrent first calls
+            // create one logger.
             if(type == TECH_LOGGER_DISCR) {
-                // don't create multiple loggers
-                if(!technicalLoggers.ContainsKey(loggerType)) {
-                    // The interface check above means this cast succeeds.
-                    var logger = Activator.CreateInstance(loggerType) as ITechnicalLogger;
-                    logger.Configuration = element;
+                lock(technicalLoggers) {
+                    // don't create multiple loggers
+                    if(!technicalLoggers.ContainsKey(loggerType)) {
+                        // The interface check above means this cast succeeds.
+                        var logger = Activator.CreateInstance(loggerType) as ITechnicalLogger;
+                        logger.Configuration = element;
 
-                    technicalLoggers.Add(loggerType, logger);
+                        technicalLoggers.Add(loggerType, logger);
+                    }
+
+                    return technicalLoggers[loggerType];
                 }
-
-                return technicalLoggers[loggerType];
             } else if(type == BUSI_LOGGER_DISCR) {
-                if(!businessLoggers.ContainsKey(loggerType)) {
-                    // Business loggers get no configuration assigned.
-                    businessLoggers.Add(loggerType, Activator.CreateInstance(loggerType) as IBusinessLogger);
-                }
+                lock(businessLoggers) {
+                    if(!businessLoggers.ContainsKey(loggerType)) {
+                        // Business loggers get no configuration assigned.
+                        businessLoggers.Add(loggerType, Activator.CreateInstance(loggerType) as IBusinessLogger);
+                    }
 
-                return businessLoggers[loggerType];            
+                    return businessLoggers[loggerType];            
+                }
             }
             
             return null;
@@ -117,7 +123,7 @@ namespace FoundationLib.Elrinor.Logging {
         }
 
         /// <summary>
-        /// Static caches are shared across threads without locking.
+        /// Static caches shared across threads; CreateLogger locks each while using it.
         /// </summary>
         private static Dictionary<Type, IBusinessLogger> businessLoggers = new Dictionary<Type, IBusinessLogger>();
         private static Dictionary<Type, ITechnicalLogger> technicalLoggers = new Dictionary<Type, ITechnicalLogger>();

@@ -62,17 +62,15 @@ namespace FoundationLib.Elrinor.Rules {
             if (rules == null)
                 throw new ArgumentNullException("rules");
 
-            // Lazy query, so IsValid is evaluated again when counting.
-            var brokenRules = rules.Where(x => x != null && !x.IsValid);
+            // Evaluated once, so the count is that of the rules appended.
+            var brokenRules = rules.Where(x => x != null && !x.IsValid).ToList();
 
             foreach (var rule in brokenRules)
             {
                 result.Add(rule);
             }
 
-            // Re-enumerates rules; with rules whose validity varies, the count may differ from
-            // what was added.
-            return brokenRules.Count();
+            return brokenRules.Count;
         }
 
         public int Id

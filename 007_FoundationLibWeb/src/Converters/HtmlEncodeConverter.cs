@@ -52,16 +52,19 @@ namespace FoundationLib.Web.Converters
             // Use the options to figure out what kind of encoding to apply.
             if (direction == ConversionDirection.In)
             {
-                //  Send the result back to the user in viewable form
-                output = System.Web.HttpUtility.HtmlDecode(value);
+                output = value;
 
                 // If we are encoding line breaks, then let's do that as well.
                 if ((this.options & HtmlEncodeConverterOptions.EncodeLineBreaks) == HtmlEncodeConverterOptions.EncodeLineBreaks)
                 {
                     // Only these three exact spellings are turned back into new lines; case or
-                    // spacing variants such as "<BR>" stay as text.
+                    // spacing variants such as "<BR>" stay as text. This comes before decoding, so
+                    // an encoded break tag that the user wrote stays text.
                     output = output.Replace("<br/>", Environment.NewLine).Replace("<br>", Environment.NewLine).Replace("<br />", Environment.NewLine);
                 }
+
+                //  Send the result back to the user in viewable form
+                output = System.Web.HttpUtility.HtmlDecode(output);
             }
             else //  direction == ConversionDirection.Out
             {
@@ -77,7 +80,7 @@ namespace FoundationLib.Web.Converters
                 }
             }
 
-            // In decodes then restores line breaks; Out encodes then adds breaks, so the <br/>
+            // In restores line breaks then decodes; Out encodes then adds breaks, so the <br/>
             // tags added here are never themselves encoded.
             return output;
         }

@@ -283,8 +283,9 @@ namespace FoundationLib.Web.Mvc
             //  ActionLink encodes all the HTML and then we
             //  replace the marker with our generated <img> tag
             //  this works well because all of the routing is handled
-            //  in the outer ActionLink() call.
-            string link = helper.ActionLink("{replace}", actionName, controllerName, routeValues, htmlAttributes).ToHtmlString()
+            //  in the outer ActionLink() call. The attributes are the image's alone, as in the
+            //  Ajax overloads.
+            string link = helper.ActionLink("{replace}", actionName, controllerName, routeValues, null).ToHtmlString()
                               .Replace("{replace}", tagBuilder.ToString(TagRenderMode.SelfClosing));
 
             return MvcHtmlString.Create(link);

@@ -77,7 +77,9 @@ namespace FoundationLib.Web.Mvc
             // constructor always ends up here.
             if (!string.IsNullOrWhiteSpace(filename))
             {
-                response.Headers.Add("content-disposition", string.Format("{0};filename={1}", isAttachment ? "attachment" : "inline", filename));
+                // The name is quoted, and given again percent-encoded in UTF-8 for names beyond
+                // ASCII.
+                response.Headers.Add("content-disposition", string.Format("{0};filename=\"{1}\";filename*=UTF-8''{2}", isAttachment ? "attachment" : "inline", filename, System.Uri.EscapeDataString(filename)));
             }
 
             // Bytes take precedence over the path. The byte constructors never set a path, so a

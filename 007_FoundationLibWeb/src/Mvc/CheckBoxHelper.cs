@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -120,8 +121,11 @@ namespace FoundationLib.Web.Mvc
             // Get the name of the item.  It should NOT return anything but the name of the property.
             string name = System.Web.Mvc.ExpressionHelper.GetExpressionText(expression);
             
-            // Get the checked elements based upon the values in the current model.
-            IEnumerable<string> checkedValue = (expression.Compile().Invoke((TModel)helper.ViewData.Model)) as IEnumerable<string>;
+            // Get the checked elements based upon the values in the current model; a null model
+            // checks none, and identifiers of any type are compared as strings.
+            object identifiers = helper.ViewData.Model == null ? null : (object)expression.Compile().Invoke((TModel)helper.ViewData.Model);
+            IEnumerable<string> checkedValue = identifiers is IEnumerable && !(identifiers is string)
+                ? ((IEnumerable)identifiers).Cast<object>().Select(x => Convert.ToString(x)) : null;
 
             // Call the other function wiht the newly retrieved items.
             return CheckBoxList(helper, name, items, checkedValue, htmlAttributes);

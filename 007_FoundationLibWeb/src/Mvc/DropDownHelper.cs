@@ -44,8 +44,8 @@ namespace FoundationLib.Web.Mvc
             // Get the values from the enumeration
             string[] names = Enum.GetNames(enumType);
 
-            // Check to see if this is in fact a valid string value - for speedup
-            string strSelectedValue = selectedValue as String;
+            // The selected value as a name: a string stays as it is, an enum value gives its name
+            string strSelectedValue = Convert.ToString(selectedValue);
 
             // Get all the names to be used as options for the drop-down and iterate through them
             for(int i = 0; i < names.Length; i++)

@@ -15,9 +15,10 @@ namespace FoundationLib.Web.Mvc
         /// <summary>
         /// The "&amp;amp;" inside the character classes only adds the characters '&amp;', 'a', 'm',
         /// 'p' and ';' to each set, which lets URLs already HTML-encoded keep their "&amp;amp;"
-        /// query separators.
+        /// query separators. A URL ends before "&amp;nbsp;", the space that PreserveWhiteSpace
+        /// writes.
         /// </summary>
-        private const string URL_PATTERN = @"(http|ftp|https):\/\/[\w\-_]+(\.[\w\-_]+)+([\w\-\.,@?^=%&amp;:/~\+#]*[\w\-\@?^=%&amp;/~\+#])?";
+        private const string URL_PATTERN = @"(http|ftp|https):\/\/[\w\-_]+(\.[\w\-_]+)+((?:(?!&nbsp;)[\w\-\.,@?^=%&amp;:/~\+#])*(?!&nbsp;)[\w\-\@?^=%&amp;/~\+#])?";
 
         /// <summary>
         /// Overload method for easy conversion.  We want to be able to use the options.
