@@ -90,7 +90,7 @@ namespace FoundationLib.Common.DependencyInjection
 
                 // Kept only once all of them were created, so a failure leaves none behind and the
                 // next call tries them all again.
-                var created = new Dictionary<string, IIocContainer>();
+                Dictionary<string, IIocContainer> created = new Dictionary<string, IIocContainer>();
                 foreach (IocConfigElement config in IocManager.configuration.Containers)
                 {
                     // attempt to load the container implementation Type
