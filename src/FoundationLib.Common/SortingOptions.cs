@@ -96,9 +96,7 @@ namespace FoundationLib.Common
         public static SortingOptions Parse<T>(Expression<Func<T, object>> expression, SortingDirection direction)
         {
             string propertyName =  ExpressionHelper.PropertyPathFor(expression);
-            SortingOptions options = new SortingOptions { PropertyName = propertyName, Direction = direction };
-
-            return options;
+            return new SortingOptions { PropertyName = propertyName, Direction = direction };
         }
 
         public Expression<Func<T, object>> LambdaExpression<T>()
@@ -130,8 +128,7 @@ namespace FoundationLib.Common
 
             // Boxing to object lets every property type share one lambda signature, which can
             // prevent some LINQ providers from translating the sort.
-            var orderByExp = Expression.Lambda<Func<T, object>>(Expression.Convert(expression, typeof(object)), parameter);
-            return orderByExp;
+            return Expression.Lambda<Func<T, object>>(Expression.Convert(expression, typeof(object)), parameter);
         }
 
         public MethodCallExpression MethodCallExpression<T>(IQueryable<T> source)
@@ -145,14 +142,12 @@ namespace FoundationLib.Common
 
             // Builds Queryable.OrderBy or OrderByDescending with a key type of object to match the
             // boxed lambda.
-            MethodCallExpression resultExp = Expression.Call(
+            return Expression.Call(
                 typeof(Queryable), methodName,
                 new Type[] { type, typeof(object) },
                 source.Expression,
                 Expression.Quote(orderByExp)
             );
-
-            return resultExp;
         }
     }
 }

@@ -15,7 +15,6 @@ namespace FoundationLib.Common.Extensions
             DateTime currentDateTime = DateTime.Now;
             string preAmount = null;
             string postAmount = null;
-            string amount = null;
             string units = null;
             int intValue = 0;
 

@@ -47,7 +47,7 @@ namespace FoundationLib.Common.Extensions
 
             // Splits on single spaces, so a run of spaces gives empty tokens and is kept as it
             // was.
-            var tokens = value.ToString().Split(ct_Space);
+            var tokens = value.Split(ct_Space);
 
             bool bFirstToken = true;
 
@@ -61,7 +61,7 @@ namespace FoundationLib.Common.Extensions
                 {
                     // token is longer than max allowed line length, so break it into smaller chunks
 
-                    int chunks = (int)Math.Ceiling(((double)token.Length) / ((double)maxLineLength));
+                    int chunks = (int)Math.Ceiling((double)token.Length / maxLineLength);
 
                     // E.g. "abcdefg" with maxLineLength 3 gives 3 chunks, "abc", "def" and "g",
                     // with lineSeparator after the first two.
@@ -104,10 +104,8 @@ namespace FoundationLib.Common.Extensions
         {
             Guid result = Guid.Empty;
 
-            bool parsed = false;
-
             // Null or malformed input makes TryParse return false.
-            parsed = Guid.TryParse(value, out result);
+            bool parsed = Guid.TryParse(value, out result);
 
             // On failure the result is Guid.Empty unless throwOnError is set.
             if (!parsed)
