@@ -33,10 +33,7 @@ namespace FoundationLib.Data.NHibernate.Configuration
         {
             // The section must be registered as "nhibernateConfiguration". If it is absent or of
             // another type, this returns null rather than throwing.
-            NHibernateConfigSection nhibernateConfig =
-                    ConfigurationManager.GetSection("nhibernateConfiguration") as
-                            NHibernateConfigSection;
-            return nhibernateConfig;
+            return ConfigurationManager.GetSection("nhibernateConfiguration") as NHibernateConfigSection;
         }
     }
 }
