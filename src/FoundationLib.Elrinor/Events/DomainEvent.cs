@@ -63,7 +63,8 @@ namespace FoundationLib.Elrinor.Events {
                     resolvedHandler.Handle(args);
             }
             
-            // Only delegates registered for exactly Action<T> run; others in the list are skipped.
+            // Action is contravariant, so a delegate registered for a base event type runs too;
+            // other delegates in the list are skipped.
             if(actions != null) {
                 foreach (var domainAction in actions) {
                     var action = domainAction as Action<T>;

@@ -112,14 +112,12 @@ namespace FoundationLib.Elrinor.Logging {
 
         public static IBusinessLogger GetBusinessLogger(string name)
         {
-            var logger = CreateLogger(name, BUSI_LOGGER_DISCR) as IBusinessLogger;
-            return logger;
+            return CreateLogger(name, BUSI_LOGGER_DISCR) as IBusinessLogger;
         }
 
         public static ITechnicalLogger GetTechnicalLogger(string name)
         {
-            var logger = CreateLogger(name, TECH_LOGGER_DISCR) as ITechnicalLogger;
-            return logger;
+            return CreateLogger(name, TECH_LOGGER_DISCR) as ITechnicalLogger;
         }
 
         /// <summary>
@@ -146,8 +144,7 @@ namespace FoundationLib.Elrinor.Logging {
                     return null;
                 }
 
-                var logger = CreateLogger(element.Name, element.LoggerType) as IBusinessLogger;
-                return logger;
+                return CreateLogger(element.Name, element.LoggerType) as IBusinessLogger;
             }
         }
 
@@ -168,8 +165,7 @@ namespace FoundationLib.Elrinor.Logging {
                     return null;
                 }
 
-                var logger = CreateLogger(element.Name, element.LoggerType) as ITechnicalLogger;
-                return logger;
+                return CreateLogger(element.Name, element.LoggerType) as ITechnicalLogger;
             }
         }
     }
