@@ -77,8 +77,7 @@ namespace FoundationLib.Logging
             // dispatching the entry.
             if (Logger.IsLoggingEnabled())
             {
-                LogWriter writer = Logger.Writer;
-                writer.Write(entry);
+                Logger.Writer.Write(entry);
             }
         }
 

@@ -63,8 +63,7 @@ namespace FoundationLib.Logging
 
                 // Looks the entry up again by name, so with duplicate names the first matching
                 // element is used.
-                var logger = CreateLogger(config.Name, config.LoggerType) as IBusinessLogger;
-                return logger;
+                return CreateLogger(config.Name, config.LoggerType) as IBusinessLogger;
             }
         }
 
@@ -84,8 +83,7 @@ namespace FoundationLib.Logging
                 if (config == null)
                     return null;
 
-                var logger = CreateLogger(config.Name, config.LoggerType) as ITechnicalLogger;
-                return logger;
+                return CreateLogger(config.Name, config.LoggerType) as ITechnicalLogger;
             }
         }
 
@@ -154,8 +152,8 @@ namespace FoundationLib.Logging
             if (config.LoggerType != type)
                 return null;
             
-            var ty = ResolveLoggerType(config);
-            if (ty == null)
+            var loggerType = ResolveLoggerType(config);
+            if (loggerType == null)
                 return null;
 
             if (type == TECH_LOGGER_DISCR)
@@ -164,33 +162,33 @@ namespace FoundationLib.Logging
                 // create one logger.
                 lock (technicalLoggers)
                 {
-                    if (!technicalLoggers.ContainsKey(ty))
+                    if (!technicalLoggers.ContainsKey(loggerType))
                     {
                         // Needs a public parameterless constructor; a type without one throws
                         // MissingMethodException here.
-                        var logger = Activator.CreateInstance(ty) as ITechnicalLogger;
+                        var logger = Activator.CreateInstance(loggerType) as ITechnicalLogger;
                         // Configuration is injected before caching, so the cached instance always
                         // has the entry it was first created for.
                         logger.Configuration = config;
 
-                        technicalLoggers.Add(ty, logger);
+                        technicalLoggers.Add(loggerType, logger);
                     }
-                    return technicalLoggers[ty];
+                    return technicalLoggers[loggerType];
                 }
             }
             else if (type == BUSI_LOGGER_DISCR)
             {
                 lock (businessLoggers)
                 {
-                    if (!businessLoggers.ContainsKey(ty))
+                    if (!businessLoggers.ContainsKey(loggerType))
                     {
                         // No configuration is passed to business loggers, and those needing a
                         // data-access object must obtain it themselves.
-                        var logger = Activator.CreateInstance(ty) as IBusinessLogger;
-                        businessLoggers.Add(ty, logger);
+                        var logger = Activator.CreateInstance(loggerType) as IBusinessLogger;
+                        businessLoggers.Add(loggerType, logger);
                     }
 
-                    return businessLoggers[ty];
+                    return businessLoggers[loggerType];
                 }
             }
             
@@ -204,8 +202,7 @@ namespace FoundationLib.Logging
         /// <returns>Business logger (singleton)</returns>
         public static IBusinessLogger GetBusinessLogger(string name)
         {
-            var logger = CreateLogger(name, BUSI_LOGGER_DISCR) as IBusinessLogger;
-            return logger;
+            return CreateLogger(name, BUSI_LOGGER_DISCR) as IBusinessLogger;
         }
 
         /// <summary>
@@ -215,8 +212,7 @@ namespace FoundationLib.Logging
         /// <returns>Technical logger (singleton)</returns>
         public static ITechnicalLogger GetTechnicalLogger(string name)
         {
-            var logger = CreateLogger(name, TECH_LOGGER_DISCR) as ITechnicalLogger;
-            return logger;
+            return CreateLogger(name, TECH_LOGGER_DISCR) as ITechnicalLogger;
         }
 
         #endregion

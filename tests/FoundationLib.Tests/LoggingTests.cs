@@ -129,7 +129,7 @@ namespace FoundationLib.Tests
             var repository = log4net.LogManager.CreateRepository(Guid.NewGuid().ToString());
             var appender = new MemoryAppender();
             BasicConfigurator.Configure(repository, appender);
-            var logger = new Log4NetLogger(log4net.LogManager.GetLogger(repository.Name, "L3"));
+            var logger = new Log4NetLogger(log4net.LogManager.GetLogger(repository.Name, "log4net"));
             var error = new InvalidOperationException("broken");
 
             logger.Debug("d");
