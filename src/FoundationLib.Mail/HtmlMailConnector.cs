@@ -123,9 +123,9 @@ namespace FoundationLib.Mail
 
             if (config.Smtp.EnableAsyncSend)
             {
-                var timestamp = string.Join("; ", recipients);
+                var joinedRecipients = string.Join("; ", recipients);
 
-                client.SendAsync(mailMessage, timestamp);
+                client.SendAsync(mailMessage, joinedRecipients);
 
                 // A client runs one asynchronous send at a time, so the next Send gets a new one;
                 // this one is disposed when its send completes.

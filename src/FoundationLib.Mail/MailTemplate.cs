@@ -136,7 +136,7 @@ namespace FoundationLib.Mail
                         // rows in tr and entries in td. ListItem wraps rows in li and joins
                         // entries with ", ". Any other style joins entries with ", " and runs rows
                         // together.
-                        foreach (List<AtomicMailDataItem> rows in composite)
+                        foreach (List<AtomicMailDataItem> row in composite)
                         {
                             if (variable.Style == DisplayStyle.TableRow)
                             {
@@ -149,7 +149,7 @@ namespace FoundationLib.Mail
                                 replaceSb.Append("<li>");
                             }
 
-                            foreach (AtomicMailDataItem dataEntry in rows)
+                            foreach (AtomicMailDataItem dataEntry in row)
                             {
                                 var dataEntryValue = "";
 
@@ -164,7 +164,7 @@ namespace FoundationLib.Mail
                                     // table display style - put table data tags around each row
                                     replaceSb.Append("<td>").Append(dataEntryValue).Append("</td>");
                                 }
-                                else if (rows.IndexOf(dataEntry) > 0)
+                                else if (row.IndexOf(dataEntry) > 0)
                                 {
                                     // non table display style - separator between each row entry
                                     replaceSb.Append(", ").Append(dataEntryValue);
