@@ -124,11 +124,11 @@ namespace FoundationLib.Web.Mvc
             // Get the checked elements based upon the values in the current model; a null model
             // checks none, and identifiers of any type are compared as strings.
             object identifiers = helper.ViewData.Model == null ? null : (object)expression.Compile().Invoke((TModel)helper.ViewData.Model);
-            IEnumerable<string> checkedValue = identifiers is IEnumerable && !(identifiers is string)
+            IEnumerable<string> checkedValues = identifiers is IEnumerable && !(identifiers is string)
                 ? ((IEnumerable)identifiers).Cast<object>().Select(x => Convert.ToString(x)) : null;
 
             // Call the other function wiht the newly retrieved items.
-            return CheckBoxList(helper, name, items, checkedValue, htmlAttributes);
+            return CheckBoxList(helper, name, items, checkedValues, htmlAttributes);
         }
 
         /// <summary>

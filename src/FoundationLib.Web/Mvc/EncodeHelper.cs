@@ -94,21 +94,21 @@ namespace FoundationLib.Web.Mvc
             if (options.HasFlag(HtmlEncodeOptions.ParseUrls))
             {
                 // The regex
-                Regex r = new Regex(URL_PATTERN);
+                Regex regex = new Regex(URL_PATTERN);
 
                 // Match the collections
-                MatchCollection c = r.Matches(retVal);
+                MatchCollection matches = regex.Matches(retVal);
 
                 // {0} is the full URL for href and title; {1} is the visible text, which may be
                 // shortened.
                 string repl = "<a href='{0}' target='_blank' title='{0}'>{1}</a>";
 
-                string sUrl;
+                string linkText;
                 // Working from the last match back keeps earlier match indexes valid while the
                 // later text grows.
-                foreach (Match m in c.Cast<Match>().Reverse())
+                foreach (Match m in matches.Cast<Match>().Reverse())
                 {
-                    sUrl = null;
+                    linkText = null;
 
                     // Check lengths, we want the anchor text to
                     // be 50 characters or less
@@ -116,17 +116,17 @@ namespace FoundationLib.Web.Mvc
                     {
                         // A 60-character URL shows its first 50 characters plus "...", 53 in all;
                         // href keeps the full URL.
-                        sUrl = m.Value.Substring(0, 50) + "...";
+                        linkText = m.Value.Substring(0, 50) + "...";
                     }
                     else
                     {
-                        sUrl = m.Value;
+                        linkText = m.Value;
                     }
 
                     // Now replace the first occurence of that
                     // value from this position and forwards
-                    retVal = r.Replace(retVal, String.Format(
-                        repl, m.Value, sUrl), 1, m.Index);
+                    retVal = regex.Replace(retVal, String.Format(
+                        repl, m.Value, linkText), 1, m.Index);
                 }
             }
 
